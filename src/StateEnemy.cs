@@ -1,0 +1,1 @@
+public enum StateEnemy {CREEP_UP,CHASE,ATTACK,DEAD};
