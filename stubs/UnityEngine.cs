@@ -68,6 +68,7 @@ namespace UnityEngine
             MonoBehaviour script = component as MonoBehaviour;
             if (script != null)
             {
+                script.awoken = false;
                 script.routines = new List<IEnumerator>();
                 if (active)
                     script.Enable();
