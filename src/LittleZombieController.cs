@@ -146,8 +146,9 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
 
         if(m_fxDead)
          m_fxDead.gameObject.SetActive(false);
-        // Every disable drops a coin at the current position.
-        SmartPool.Spawn(coinPrefab, transform.position, Quaternion.identity);
+        // Only a killed zombie drops a coin, at its current position.
+        if (currentState == StateEnemy.DEAD)
+            SmartPool.Spawn(coinPrefab, transform.position, Quaternion.identity);
     }
 
     void Update()

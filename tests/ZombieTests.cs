@@ -108,6 +108,10 @@ public class ZombieTests
     public void DisableHidesDeathEffectAndDropsCoin()
     {
         LittleZombieController zombie = Build();
+        zombie.gameObject.SetActive(false);
+        Assert.Empty(Spawned("Coin"));
+        zombie.gameObject.SetActive(true);
+        zombie.GetDamage(100, left);
         zombie.ActiveEffectDead(0);
         zombie.gameObject.SetActive(false);
         Assert.False(zombie.fx_Dead[0].activeSelf);
