@@ -28,7 +28,7 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
     Animator animator;
     CharacterPhysicController controller;
 
-    Transform targetTranform;
+    Transform targetTransform;
     IEnumerator slowSpeedCoroutine;
 
     bool followTarget = false;
@@ -74,11 +74,11 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
         {
             // The target is picked once here, so a re-enabled zombie keeps the same player or
             // fence.
-            targetTranform = GameObject.FindGameObjectWithTag(TagManagers.PlayerTag).transform;
+            targetTransform = GameObject.FindGameObjectWithTag(TagManagers.PlayerTag).transform;
         }
         else
         {
-            targetTranform = GetDefenceFence();
+            targetTransform = GetDefenceFence();
         }
 
 
@@ -182,11 +182,11 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
     void ChaseState()
     {
         //chase the player on the x axis
-        if (Mathf.Abs(transform.position.x - targetTranform.position.x) > 1)
+        if (Mathf.Abs(transform.position.x - targetTransform.position.x) > 1)
         {
             // Horizontal chase stops within 1 unit and vertical within 0.2, so the zombie halts
             // slightly off the target.
-            controller.SetHorizontalForce(transform.position.x < targetTranform.position.x ? CurrentHorizontalSpeed : -CurrentHorizontalSpeed);
+            controller.SetHorizontalForce(transform.position.x < targetTransform.position.x ? CurrentHorizontalSpeed : -CurrentHorizontalSpeed);
             followTarget = true;
         }
         else
@@ -195,9 +195,9 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
         }
 
         //if passed the player on the y axis, chase the player. 
-        if (Mathf.Abs(transform.position.y - targetTranform.position.y) > 0.2f)
+        if (Mathf.Abs(transform.position.y - targetTransform.position.y) > 0.2f)
         {
-            controller.SetVerticalForce(transform.position.y < targetTranform.position.y ? CurrentVerticalSpeed : -CurrentVerticalSpeed);
+            controller.SetVerticalForce(transform.position.y < targetTransform.position.y ? CurrentVerticalSpeed : -CurrentVerticalSpeed);
             followTarget = true;
         }
         else
@@ -206,7 +206,7 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
         }
 
         //transform to opposite when chase the player.
-        if (Mathf.Abs(transform.position.x - targetTranform.position.x) > 0.3f)
+        if (Mathf.Abs(transform.position.x - targetTransform.position.x) > 0.3f)
         {
             // The 0.3 margin keeps the facing steady when the zombie is almost directly above or
             // below the target.
@@ -333,7 +333,7 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
 
     void FacingTarget()
     {
-        transform.localScale = transform.position.x > targetTranform.position.x ? new Vector3(1, 1, 1) : new Vector3(-1, 1, 1);
+        transform.localScale = transform.position.x > targetTransform.position.x ? new Vector3(1, 1, 1) : new Vector3(-1, 1, 1);
 
         // The life bar's x scale takes the sign of the body's x scale.
         lifeBar.transform.localScale = new Vector3(System.Math.Sign(transform.localScale.x), 1, 1);
