@@ -9,5 +9,5 @@ public interface ITakeDamage
     float CurrentVerticalSpeed { get; set; }
     float CurrentHorizontalSpeed { get; set; }
 
-    void GetDamage(int damage, Vector3 postionGetDamage);
+    void GetDamage(int damage, Vector3 positionGetDamage);
 }

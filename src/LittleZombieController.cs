@@ -261,7 +261,7 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
 
     #endregion
 
-    public void GetDamage(int damage, Vector3 postionGetDamage)
+    public void GetDamage(int damage, Vector3 positionGetDamage)
     {       
         
         // stop attack
@@ -293,11 +293,11 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
         }
 
         //play pooling FX spawn
-        var fxBlood = SmartPool.Spawn(fx_BigBlood, new Vector3(postionGetDamage.x, postionGetDamage.y), fx_BigBlood.transform.rotation);
-        var fxSmallBlood = SmartPool.Spawn(fx_SmallBlood, new Vector3(postionGetDamage.x, postionGetDamage.y), fx_SmallBlood.transform.rotation);
+        var fxBlood = SmartPool.Spawn(fx_BigBlood, new Vector3(positionGetDamage.x, positionGetDamage.y), fx_BigBlood.transform.rotation);
+        var fxSmallBlood = SmartPool.Spawn(fx_SmallBlood, new Vector3(positionGetDamage.x, positionGetDamage.y), fx_SmallBlood.transform.rotation);
 
         // The blood is mirrored based on which side of the zombie the hit landed.
-        if(postionGetDamage.x < transform.position.x)
+        if(positionGetDamage.x < transform.position.x)
         {
             fxBlood.transform.localScale = new Vector3(1, 1, 1);
             fxSmallBlood.transform.localScale = new Vector3(1, 1, 1);
@@ -319,9 +319,9 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
         fxBlood.transform.SetParent(transform);
     }
 
-    public void GetDamageByFrame(int damage, Vector3 postionGetDamage)
+    public void GetDamageByFrame(int damage, Vector3 positionGetDamage)
     {
-        GetDamage(damage, postionGetDamage);
+        GetDamage(damage, positionGetDamage);
         // Blacks out the sprites once the hit leaves health at or below zero.
         if (healthController.CurrentHealth <= 0)
         {
