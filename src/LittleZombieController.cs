@@ -90,13 +90,10 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
 
     public Transform GetDefenceFence()
     {
-        Transform targertTransform = null;
         GameObject[] targetList = GameObject.FindGameObjectsWithTag(TagManagers.DefenceFenceTag);
         // The integer Random.Range excludes its upper bound, so every index is valid. With no
         // tagged fence, index 0 of an empty array throws.
-        targertTransform = targetList[Random.Range(0, targetList.Length)].transform;
-
-        return targertTransform;
+        return targetList[Random.Range(0, targetList.Length)].transform;
     }
 
     void OnEnable()
