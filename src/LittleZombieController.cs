@@ -142,7 +142,7 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
         healthController.OnStateDead -= ActionDead;
 
         if(m_fxDead)
-         m_fxDead.gameObject.SetActive(false);
+         m_fxDead.SetActive(false);
         // Only a killed zombie drops a coin, at its current position.
         if (currentState == StateEnemy.DEAD)
             SmartPool.Spawn(coinPrefab, transform.position, Quaternion.identity);
@@ -374,7 +374,7 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
     {
         // index must lie within fx_Dead. The effect is kept so OnDisable can hide it.
         m_fxDead = fx_Dead[index];
-        m_fxDead.gameObject.SetActive(true);
+        m_fxDead.SetActive(true);
         lifeBar.SetActive(false);
 
         if (m_fxDead.GetComponent<ParticleSystem>())
