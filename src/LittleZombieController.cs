@@ -233,7 +233,7 @@ public class LittleZombieController : MonoBehaviour, ITakeDamage
         // the attack each time.
         currentState = StateEnemy.CHASE;
 
-        //play zoombie attack
+        //play zombie attack
 
         timerAttack += Time.deltaTime;
 
