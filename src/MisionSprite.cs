@@ -44,11 +44,11 @@ public class MisionSprite : MonoBehaviour
     /// Unknown names return null. The names used need missionSprite to hold at least ten entries,
     /// in the order of the cases below.
     /// </summary>
-    public Sprite GetMissionIcon(string _text)
+    public Sprite GetMissionIcon(string targetName)
     {
         Sprite icon = null;
 
-        switch (_text)
+        switch (targetName)
         {
 
             case "CASH":
