@@ -52,8 +52,6 @@ namespace UnityEngine
 
         public bool activeSelf => active;
 
-        public GameObject gameObject => this;
-
         public T AddComponent<T>() where T : Component
         {
             T component = (T)Activator.CreateInstance(typeof(T), true);
